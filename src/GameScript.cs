@@ -83,7 +83,7 @@ public class GameScript : MonoBehaviour
 
     public void UpdateText()
     {
-
+        timeText.text = FormatTime();
     }
     public void GameCrashed()
     {
