@@ -35,8 +35,7 @@ public class GameScript : MonoBehaviour
 		Screen.sleepTimeout = SleepTimeout.NeverSleep;
         if(LevelCountName)
         {
-            string str = Application.loadedLevelName;
-            string[] split = str.Split('_');
+            string[] split = Application.loadedLevelName.Split('_');
             // Scene names are split on '_' and the second part is read as a one-based level
             // number, so "Level_5" gives index 4. A name without '_' or without a number there
             // throws.
