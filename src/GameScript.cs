@@ -56,7 +56,7 @@ public class GameScript : MonoBehaviour
         {
             if (_levelTimeLeft > 0)
             {
-                _levelTimeLeft -= 1f * Time.deltaTime;
+                _levelTimeLeft -= Time.deltaTime;
             }
             else
             {
